@@ -69,13 +69,13 @@ public class Enemy : MonoBehaviour
 
     public void moveRight()
     {
-        transform.Translate(Vector3.right * Time.deltaTime * speed);
+        transform.Translate(Vector3.right * Time.deltaTime * speed, Space.World);
         transform.rotation = Quaternion.Euler(0, 180, 0);
     }
 
     public void moveLeft()
     {
-        transform.Translate(Vector3.left * Time.deltaTime * speed);
+        transform.Translate(Vector3.left * Time.deltaTime * speed, Space.World);
         transform.rotation = Quaternion.Euler(0, 0, 0);
     }
 

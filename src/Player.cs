@@ -213,9 +213,7 @@ public class Player : MonoBehaviour
 
         if(other.tag == "PickUp")
         {
-            // This acts on the first PickUp in the scene, not on other, so it relies on only one
-            // pickup existing at a time.
-            pickup = FindObjectOfType<PickUp>();
+            pickup = other.GetComponent<PickUp>();
             pickup.GetComponent<PickUp>().GetPickedUp();
         }
         //End Game
