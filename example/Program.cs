@@ -57,10 +57,10 @@ public static class Program
         }
     }
 
-    // Runs the game for about this many seconds, one frame at a time, unless it quits.
+    // Runs the game for about this many seconds, one frame at a time.
     public static void Run(float seconds)
     {
-        for (int i = (int)Math.Round(seconds / Time.deltaTime); i > 0 && !Application.quit; i--)
+        for (int i = (int)Math.Round(seconds / Time.deltaTime); i > 0; i--)
         {
             Engine.Frame();
         }
@@ -90,11 +90,14 @@ public static class Program
     public static void Build()
     {
         SceneManager.scenes.Clear();
-        SceneManager.scenes.Add(("Menu", () => { Make<MainMenu>("Menu"); Make<MusicPlayer>("Music"); }));
-        SceneManager.scenes.Add(("Intro", Intro));
-        SceneManager.scenes.Add(("Level", Level));
-        SceneManager.scenes.Add(("Ending", () => { Make<Ending>("Ending"); Loader(); MakePlayer(); }));
-        SceneManager.scenes.Add(("Creditos", () => { Make<End>("End"); Loader(); MakePlayer(); Make<MainMenu>("Menu"); }));
+        SceneManager.scenes.AddRange(new (string, Action)[]
+        {
+            ("Menu", () => { Make<MainMenu>("Menu"); Make<MusicPlayer>("Music"); }),
+            ("Intro", Intro),
+            ("Level", Level),
+            ("Ending", () => { Make<Ending>("Ending"); Loader(); MakePlayer(); }),
+            ("Creditos", () => { Make<End>("End"); Loader(); MakePlayer(); Make<MainMenu>("Menu"); }),
+        });
     }
 
     static void Intro()
