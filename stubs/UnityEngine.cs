@@ -191,15 +191,18 @@ public static class Engine
         }
     }
 
+    // The live scripts that have had their Start.
+    static IEnumerable<MonoBehaviour> Started() => Live<MonoBehaviour>().Where(s => !fresh.Contains(s));
+
     public static void Frame()
     {
         var born = fresh.OfType<MonoBehaviour>().ToList();
         fresh.Clear();
         Send("Awake", born);
         Send("Start", born);
-        Send("FixedUpdate", Live<MonoBehaviour>().Where(s => !fresh.Contains(s)));
+        Send("FixedUpdate", Started());
         Physics2D.Step();
-        Send("Update", Live<MonoBehaviour>().Where(s => !fresh.Contains(s)));
+        Send("Update", Started());
         for (int i = 0; i < later.Count; i++)
         {
             var (at, owner, act) = later[i];
