@@ -120,20 +120,20 @@ public class Player : MonoBehaviour
     private void Attack()
     {
         //Detect enemies in range
-        Collider2D[] hitinEnemies = Physics2D.OverlapCircleAll(attackPoint.position, attackRange, enemyLayer);
+        Collider2D[] hitEnemies = Physics2D.OverlapCircleAll(attackPoint.position, attackRange, enemyLayer);
 
         //Attack animation
         anim.SetTrigger("Attack");
         
         //Damage enemies
-        foreach (Collider2D enemy in hitinEnemies)
+        foreach (Collider2D enemy in hitEnemies)
         {
             // The loop stops at the first collider on the enemy layer that has no Enemy. Colliders
             // after it take no damage.
             Enemy e = enemy.GetComponent<Enemy>();
             if (e != null)
             {
-                enemy.GetComponent<Enemy>().TakeDamage();
+                e.TakeDamage();
             }else
             {
                 return;
@@ -214,7 +214,7 @@ public class Player : MonoBehaviour
         if(other.tag == "PickUp")
         {
             pickup = other.GetComponent<PickUp>();
-            pickup.GetComponent<PickUp>().GetPickedUp();
+            pickup.GetPickedUp();
         }
         //End Game
         if(other.tag == "End")
