@@ -27,15 +27,15 @@ public class UIManager : MonoBehaviour
         // re-enables them, so only a scene reload restores them.
         if(player.lives <= 2)
         {
-            heart1.gameObject.SetActive(false);
+            heart1.SetActive(false);
         }
         if (player.lives <= 1)
         {
-            heart2.gameObject.SetActive(false);
+            heart2.SetActive(false);
         }
         if (player.lives <= 0)
         {
-            heart3.gameObject.SetActive(false);
+            heart3.SetActive(false);
         }
 
     }

@@ -61,7 +61,6 @@ public class GameObject : Object
         Engine.objects.Add(this);
     }
 
-    public GameObject gameObject => this;
     public Transform transform => (Transform)components[0];
     internal bool Live => inScene && Line().All(o => o.activeSelf && !o.destroyed);
 
