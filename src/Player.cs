@@ -267,9 +267,9 @@ public class Player : MonoBehaviour
     {
 
 
-        GameObject recue = Instantiate(emoji, emojiPos.position, Quaternion.identity);
+        GameObject emo = Instantiate(emoji, emojiPos.position, Quaternion.identity);
         yield return new WaitForSeconds(7f);
-        Destroy(recue);
+        Destroy(emo);
 
 
     }
@@ -278,9 +278,9 @@ public class Player : MonoBehaviour
     {
 
 
-        GameObject recue = Instantiate(emoji2, emojiPos.position, Quaternion.identity);
+        GameObject emo = Instantiate(emoji2, emojiPos.position, Quaternion.identity);
         yield return new WaitForSeconds(7f);
-        Destroy(recue);
+        Destroy(emo);
 
 
     }
