@@ -24,9 +24,9 @@ public class End : MonoBehaviour
 
   
 
-    IEnumerator Ends(int x)
+    IEnumerator Ends(int levelIndex)
     {
         yield return new WaitForSeconds(1.5f);
-        levelLoader.LoadLevelX(x);
+        levelLoader.LoadLevelX(levelIndex);
     }
 }

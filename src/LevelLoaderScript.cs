@@ -49,8 +49,8 @@ public class LevelLoaderScript : MonoBehaviour
     }
 
 
-    public void LoadLevelX(int x)
+    public void LoadLevelX(int levelIndex)
     {
-        StartCoroutine(LoadLevel(x));
+        StartCoroutine(LoadLevel(levelIndex));
     }
 }
